@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class CampaignLevel
+{
+    public int wordsRequiredToCompleteLevel;
+    public int timeLimit;
+    public int numberOfSkipsAllowed;
+}
