@@ -13,4 +13,5 @@ public class ConstantKeyValues
     public static readonly string USE_WATCH_KEY = "UseWatch";
     public static readonly string REMOVE_ADS_KEY = "RemoveAds";
     public static readonly string EXTRA_SKIP_KEY = "ExtraSkip";
+    public static readonly string CURRENT_PIRATE_KEY = "CurrentPirate";
 }

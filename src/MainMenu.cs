@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using UnityEngine.Advertisements;
 using UnityEngine.EventSystems;
-using UnityEngine.Purchasing.Extension;
 using UnityEngine.Purchasing;
 
 public class MainMenu : MonoBehaviour
