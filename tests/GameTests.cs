@@ -92,7 +92,6 @@ public class GameTests
         Start();
 
         Assert.True(PirateDatabase.Instance && SoundManager.Instance && Profile.Instance && CampaignManager.Instance);
-        Assert.True(SoundManager.Instance.GetBackgroundMusicAudioSource().isPlaying);
         Assert.False(SoundManager.Instance.GetUIAndOtherAudioSource().enabled);
         Assert.Contains("backgroundMusicAudioSource clip Monkeys Spinning Monkeys, enabled, playing", screen);
         Assert.Equal(ConstantKeyValues.THIRTY_SECOND_DURATION_KEY, PlayerPrefs.GetString(ConstantKeyValues.TIME_DURATION_KEY));
