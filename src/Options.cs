@@ -74,6 +74,10 @@ public class Options : MonoBehaviour
             soundOnButton.SetActive(false);
             soundOffButton.SetActive(true);
         }
+
+        bool useWatch = PlayerPrefs.GetInt(ConstantKeyValues.USE_WATCH_KEY) == 1;
+        watchOnButton.SetActive(useWatch);
+        watchOffButton.SetActive(!useWatch);
     }
 
     #region Music, Sound and Watch buttons

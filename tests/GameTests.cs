@@ -366,8 +366,10 @@ public class GameTests
         Run("MainMenu ShowOptionsPanel");
         Run("Options TurnWatchOn");
         Assert.Equal(1, PlayerPrefs.GetInt(ConstantKeyValues.USE_WATCH_KEY));
+        Assert.DoesNotContain("watchOffButton", screen);
         Run("Options TurnWatchOff");
         Assert.Equal(0, PlayerPrefs.GetInt(ConstantKeyValues.USE_WATCH_KEY));
+        Assert.DoesNotContain("watchOnButton", screen);
 
         Environment.SetEnvironmentVariable("DEVICE_MODEL", "iPad7,5");
         Run("Options TurnWatchOn");
