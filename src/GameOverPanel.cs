@@ -180,10 +180,10 @@ public class GameOverPanel : MonoBehaviour
 
 	private bool isGreaterThanHighScore( int playerNumberOfCorrectWords, int playerNumberOfSkippedWords, int index, int highScorePosition )
 	{
-		bool hasGreatherNumberOfCorrectWords = playerNumberOfCorrectWords > PlayerPrefs.GetInt(ConstantKeyValues.TIME_INTERVAL_KEY + index + ConstantKeyValues.NUM_CORRECT_WORDS_KEY + highScorePosition);
+		bool hasGreaterNumberOfCorrectWords = playerNumberOfCorrectWords > PlayerPrefs.GetInt(ConstantKeyValues.TIME_INTERVAL_KEY + index + ConstantKeyValues.NUM_CORRECT_WORDS_KEY + highScorePosition);
 		bool hasEqualNumberOfCorrectWordsWithNumberOfSkippedWordsGreater = playerNumberOfCorrectWords == PlayerPrefs.GetInt(ConstantKeyValues.TIME_INTERVAL_KEY + index + ConstantKeyValues.NUM_CORRECT_WORDS_KEY + highScorePosition) && playerNumberOfSkippedWords <= PlayerPrefs.GetInt(ConstantKeyValues.TIME_INTERVAL_KEY + index + ConstantKeyValues.NUM_SKIPPED_WORDS_KEY + highScorePosition);
 
-		return hasGreatherNumberOfCorrectWords || hasEqualNumberOfCorrectWordsWithNumberOfSkippedWordsGreater;
+		return hasGreaterNumberOfCorrectWords || hasEqualNumberOfCorrectWordsWithNumberOfSkippedWordsGreater;
 	}// isGreaterThanHighScore
 
 	public void PlayAgain()

@@ -67,9 +67,9 @@ namespace UnityEngine.UI
         {
             // Instead of indexing this 2 times, why don't we make two CanvasRenderers?
             // Because it won't batch if we do that.
-            var neededCpacity = verts.Count * 2;
-            if (verts.Capacity < neededCpacity)
-                verts.Capacity = neededCpacity;
+            var neededCapacity = verts.Count * 2;
+            if (verts.Capacity < neededCapacity)
+                verts.Capacity = neededCapacity;
             for (int i = start; i < end; ++i)
             {
                 UIVertex vt = verts[i];
