@@ -11,7 +11,7 @@ public class HighscorePanel : MonoBehaviour
 
 	private int currentTimeDuration;
 
-	private const int NUMBER_OF_DURATIONS = 2;
+	private const int LAST_DURATION_INDEX = 2;
 
 	void OnEnable()
 	{
@@ -57,13 +57,13 @@ public class HighscorePanel : MonoBehaviour
 
 		currentTimeDuration += amount;
 
-		if(currentTimeDuration > NUMBER_OF_DURATIONS)
+		if(currentTimeDuration > LAST_DURATION_INDEX)
 		{
 			currentTimeDuration = 0;
 		}
 		else if(currentTimeDuration < 0)
 		{
-			currentTimeDuration = NUMBER_OF_DURATIONS;
+			currentTimeDuration = LAST_DURATION_INDEX;
 		}
 
 		SetScoresAndText();

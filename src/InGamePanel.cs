@@ -216,9 +216,9 @@ public class InGamePanel : MonoBehaviour
 
 	public void ShowCompletePanel( string sentText )
 	{
-		string[] startText = sentText.Split(',');
+		string[] sentTextParts = sentText.Split(',');
 
-		gameOverPanel.SetGameOverText(startText[1], startText[2], startText[3]);
+		gameOverPanel.SetGameOverText(sentTextParts[1], sentTextParts[2], sentTextParts[3]);
 
 		gameOverPanel.gameObject.SetActive(true);
 		gameObject.SetActive(false);
