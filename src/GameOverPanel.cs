@@ -204,8 +204,7 @@ public class GameOverPanel : MonoBehaviour
 
 	public void SetGameOverText( string numberOfCorrectWords, string numberOfIncorrectWords, string numberOfSkippedWords )
 	{
-		bool hasPassed = true;
-		hasPassed = int.TryParse( numberOfCorrectWords, out correctWords );
+		bool hasPassed = int.TryParse( numberOfCorrectWords, out correctWords );
 
 		if( hasPassed )
 		{
@@ -249,8 +248,8 @@ public class GameOverPanel : MonoBehaviour
 				newPirateUnlockedText.gameObject.SetActive(false);
 			}
 
-			float tmpCorrectWords = (float) correctWords;
-			float tmpIncorrectWords = (float) incorrectWords;
+			float tmpCorrectWords = correctWords;
+			float tmpIncorrectWords = incorrectWords;
 			float accuracy = 0f;
 			if( tmpCorrectWords + tmpIncorrectWords > 0 )
 			{

@@ -98,9 +98,7 @@ public class HowToPlayDescriptionPanel : MonoBehaviour
 
 	void SetText()
 	{
-		string textToDisplay = string.Empty;
-
-		textToDisplay = howToPlayList[index].Replace( "\\n", "\n" );
+		string textToDisplay = howToPlayList[index].Replace( "\\n", "\n" );
 
 		howToPlayTitleText.text = howToPlayTitleList[index];
 		howToPlayText.text = textToDisplay;

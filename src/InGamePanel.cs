@@ -54,9 +54,7 @@ public class InGamePanel : MonoBehaviour
 		hintsLeftText.text = "Hints Left: " + hintsLeft;
 		currentWord = string.Empty;
 
-		string[] w = wordsFile.text.Split( ' ' );
-
-		words = new List<string>( w );
+		words = new List<string>( wordsFile.text.Split( ' ' ) );
 
 		StartGame();
 	}// OnEnable

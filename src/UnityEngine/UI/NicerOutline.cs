@@ -113,7 +113,7 @@ namespace UnityEngine.UI
 
             if (text && text.resizeTextForBestFit)
             {
-                scaleFactor = (float)text.cachedTextGenerator.fontSizeUsedForBestFit / (float)(text.resizeTextMaxSize - 1);
+                scaleFactor = (float)text.cachedTextGenerator.fontSizeUsedForBestFit / (text.resizeTextMaxSize - 1);
             }
 
             float horizontalOffset = effectDistance.x * scaleFactor;
