@@ -9,7 +9,7 @@ using Xunit;
 // The engine's state is static: one test at a time
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of JOBS.md, played through example/'s scene and commands, then the rules the jobs rest on
+// One test for each thing the game does, played through example/'s scene and commands, then the rules they rest on
 public class GameTests
 {
     private string screen;
